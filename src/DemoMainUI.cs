@@ -85,6 +85,7 @@ public class DemoMainUI : MonoBehaviour
 
 	void  ShowPop()
 	{
+		JALRITIA_Manager.Instance.ShowPop ("这是一条Pop提示");
 	}
 
 	/// <summary>
@@ -92,6 +93,7 @@ public class DemoMainUI : MonoBehaviour
 	/// </summary>
 	void OnLotteryBtnClick()
 	{
+		JALRITIA_GameManager.Instance.Lottery.SetActive (true);
 	}
 
 }

@@ -79,5 +79,6 @@ public class DemoShopUI : MonoBehaviour
 	{
 		if (GetGoldType == null)
 			return;
+		MiliPay.Instance.javaToU3d_GetGold (GetGoldType);
 	}
 }

@@ -10,6 +10,11 @@ public class JALRITIA_GameManager : MonoBehaviour
     /// </summary>
     public GameObject LoginDay;
 
+    /// <summary>
+    /// 抽奖界面
+    /// </summary>
+    public GameObject Lottery;
+
     //单例模式
     public static JALRITIA_GameManager Instance = null;
 

@@ -76,6 +76,9 @@ public class JALRITIA_Manager : MonoBehaviour {
             Debug.LogWarning(TAG + "预制体无基本脚本");
             return;
         }
+        GameObject pop = Instantiate(pfPop, MainCanvas.transform);
+        pop.SetActive(true);
+        pop.GetComponent<JALRITIA_PopUI>().PopText.text = str;
     }
 
 
@@ -89,6 +92,9 @@ public class JALRITIA_Manager : MonoBehaviour {
             Debug.LogWarning(TAG + "公告预制体无基本公告脚本");
             return;
         }
+        GameObject notice = Instantiate(pfNotice, MainCanvas.transform);
+        notice.SetActive(true);
+        notice.GetComponent<JALRITIA_NoticeUI>().back = back;
     }
 
 
