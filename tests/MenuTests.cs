@@ -23,7 +23,6 @@ public class MenuTests : SceneTest
         Assert.Equal("", Scene);
 
         Host.Send("MiliPay", "javaToU3d_InitEnd", null);
-        Engine.Frame();
 
         Assert.Equal("Newmenu", Scene);
     }
