@@ -73,7 +73,6 @@ public class JALRITIA_Lottery : MonoBehaviour {
         {
             int showTimeType = 0;
 
-            nowTime += Time.deltaTime;
             // Random.Range excludes its upper bound, so the index is 0..Length-1. ItemSprite must
             // not be empty.
             ItemIma.sprite = ItemSprite[Random.Range(0, ItemSprite.Length)];
@@ -89,6 +88,7 @@ public class JALRITIA_Lottery : MonoBehaviour {
                 showTimeType = 2;
             }
             yield return new WaitForSeconds(showItem[showTimeType]);
+            nowTime += showItem[showTimeType];
         } while (nowTime < ChangeAllTime);
         // Cleared before the hint appears, so HintBtn's Close can destroy the panel.
         isBegin = false;

@@ -18,8 +18,9 @@ public class MenuTests : SceneTest
         Engine.Frame();
         MiliPay.Instance.isInit = false;
         Engine.Run(1f);
-        Assert.Equal(100f, Find<Slider>().value);
+        Assert.InRange(Find<Slider>().value, 1f, 99f);
         Engine.Run(2f);
+        Assert.Equal(100f, Find<Slider>().value);
         Assert.Equal("", Scene);
 
         Host.Send("MiliPay", "javaToU3d_InitEnd", null);
@@ -155,12 +156,14 @@ public class MenuTests : SceneTest
     {
         Engine.Frame();
         Host.Click("LotteryBtn");
+        var lottery = Find<JALRITIA_Lottery>();
+        lottery.ChangeAllTime = 1f;
         Host.Click("LotteryBtn");
         Host.Click("BackBtn");
         Assert.True(Named("Lottery").activeSelf);
 
-        Engine.Run(2f);
-        var lottery = Find<JALRITIA_Lottery>();
+        // The flashes' waits add up to about ChangeAllTime, the last wait at most 0.3 s past it.
+        Engine.Run(1.3f);
         Assert.True(lottery.HintUI.activeSelf);
         Assert.Matches("^获得物品 [0-3]$", lottery.HintText.text);
 
