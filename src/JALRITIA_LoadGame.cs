@@ -68,7 +68,7 @@ public class JALRITIA_LoadGame : MonoBehaviour
 			curProgressVaule++;
 		}
 
-		slider.value = (float)curProgressVaule;
+		slider.value = curProgressVaule;
 		// Also waits for MiliPay.Instance.isInit.
 		if (curProgressVaule == 100 && MiliPay.Instance.isInit) {
 			async_operation.allowSceneActivation = true;

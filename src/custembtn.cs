@@ -15,7 +15,7 @@ public class custembtn : MonoBehaviour {
 	{
 		Debug.Log ("pressbtn");
 		
-		GameObject.Find("Gun_Select").SendMessage(""+functionname_Gun2);
+		GameObject.Find("Gun_Select").SendMessage(functionname_Gun2);
 
 	}
 }

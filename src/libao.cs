@@ -33,7 +33,7 @@ public class libao : MonoBehaviour {
         for (int i = 0; i < allbuuton.Length; i++)
         {
             int temp = i;
-            allbuuton[i].GetComponent<newButton>().nextFunc = delegate
+            allbuuton[i].nextFunc = delegate
             {
                 Debug.Log("allbuuton-->newButton==" + temp);
                 button_onclicked(temp);

@@ -178,7 +178,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                     newPos.y = delta;
                 }
             }
-            transform.localPosition = Vector3.ClampMagnitude(new Vector3(newPos.x,newPos.y,newPos.z), MovementRange);
+            transform.localPosition = Vector3.ClampMagnitude(newPos, MovementRange);
 
             if (updateAxis)
             {
