@@ -15,7 +15,7 @@ public class DemoShopUI : MonoBehaviour
 
 	string TAG = "ShopUI";
 
-	private string GetGoldType;
+	private string goldType;
 
 	void Start ()
 	{
@@ -51,16 +51,16 @@ public class DemoShopUI : MonoBehaviour
 	{
 		switch (type) {
 		case "0"://购买6元
-			GetGoldType = type;
+			goldType = type;
 			break;
 		case "1"://购买10元
-			GetGoldType = type;
+			goldType = type;
 			break;
 		case "2"://购买30元
-			GetGoldType = type;
+			goldType = type;
 			break;
 		case "90":
-			GetGoldType = type;
+			goldType = type;
 			break;
 
 		default:
@@ -77,8 +77,8 @@ public class DemoShopUI : MonoBehaviour
 
 	void AddGold ()
 	{
-		if (GetGoldType == null)
+		if (goldType == null)
 			return;
-		MiliPay.Instance.javaToU3d_GetGold (GetGoldType);
+		MiliPay.Instance.javaToU3d_GetGold (goldType);
 	}
 }

@@ -20,7 +20,7 @@ public class JALRITIA_LoadGame : MonoBehaviour
 	//异步加载场景加载情况
 	AsyncOperation async_operation;
 
-	int curProgressVaule = 0;
+	int curProgressValue = 0;
 
 
 	void Start ()
@@ -63,14 +63,14 @@ public class JALRITIA_LoadGame : MonoBehaviour
 			goal = 100;
 		}
 
-		if (curProgressVaule < goal) {
+		if (curProgressValue < goal) {
 			// Rises one per frame, so activation takes at least 100 frames.
-			curProgressVaule++;
+			curProgressValue++;
 		}
 
-		slider.value = curProgressVaule;
+		slider.value = curProgressValue;
 		// Also waits for MiliPay.Instance.isInit.
-		if (curProgressVaule == 100 && MiliPay.Instance.isInit) {
+		if (curProgressValue == 100 && MiliPay.Instance.isInit) {
 			async_operation.allowSceneActivation = true;
 		}
 	}

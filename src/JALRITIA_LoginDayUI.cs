@@ -25,7 +25,7 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
     //现在的日期
     private DateTime today;
     //之前的日期
-    private DateTime beforDay;
+    private DateTime beforeDay;
     /// <summary>
     /// 1，使用勾选把
     /// </summary>
@@ -93,11 +93,11 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
         //获取上一次存储签到数量
         signNum = PlayerPrefs.GetInt(SignNumPrefs);
         //获取上一次签到日期
-        DateTime.TryParse(PlayerPrefs.GetString(SignDataPrefs), out beforDay);
+        DateTime.TryParse(PlayerPrefs.GetString(SignDataPrefs), out beforeDay);
         //检查和设定签到的量是否为达到最多的签到
         SignIsMax();
         //检测是否需要清理PP
-        if (NeedClean() || !IsOneDay(today, beforDay) && signNum == 7)
+        if (NeedClean() || !IsOneDay(today, beforeDay) && signNum == 7)
         {
             PlayerPrefs.DeleteKey(SignNumPrefs);
             PlayerPrefs.DeleteKey(SignDataPrefs);
@@ -124,7 +124,7 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
         }
 
         //判断是否可以当前可以签到
-        if (IsOneDay(beforDay, today) && signNum > 0)
+        if (IsOneDay(beforeDay, today) && signNum > 0)
         {
             //显示为设定为已签到状态
             signBtn.enabled = false;
@@ -150,13 +150,13 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
     private void OnSignClick()
     {
         //1，检测可以签到，同一天只能签到一次
-        if (!IsOneDay(beforDay, today))
+        if (!IsOneDay(beforeDay, today))
         {
-            // At most one sign-in per calendar day: beforDay becomes today, so a second click
+            // At most one sign-in per calendar day: beforeDay becomes today, so a second click
             // today fails the check above.
             signNum++;
             //设定签到日期
-            beforDay = today;
+            beforeDay = today;
 
             Debug.Log(TAG + " OnSignClick and SignDay " + signNum);
             //记录以前的签到记录
@@ -188,12 +188,12 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
     /// <returns></returns>
     private DateTime GetMonday(DateTime t)
     {
-        int monday = (int)t.DayOfWeek;
+        int dayOfWeek = (int)t.DayOfWeek;
         // DayOfWeek gives Sunday as 0. Mapping it to 7 makes weeks start on Monday. For example,
         // Sunday gives AddDays(-6) and Wednesday (3) gives AddDays(-2).
-        monday = monday == 0 ? 7 : monday;
+        dayOfWeek = dayOfWeek == 0 ? 7 : dayOfWeek;
 
-        return t.AddDays(1 - monday);
+        return t.AddDays(1 - dayOfWeek);
     }
     /// <summary>
     /// 检测周一是相差一周，清理签到记录
@@ -202,9 +202,9 @@ public class JALRITIA_LoginDayUI : MonoBehaviour {
     private bool NeedClean()
     {
         DateTime nowMonday = GetMonday(today);
-        DateTime beforMonday = GetMonday(beforDay);
+        DateTime beforeMonday = GetMonday(beforeDay);
 
-        return !IsOneDay(nowMonday, beforMonday);
+        return !IsOneDay(nowMonday, beforeMonday);
     }
     /// <summary>
     /// 发送物品

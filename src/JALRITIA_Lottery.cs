@@ -46,7 +46,7 @@ public class JALRITIA_Lottery : MonoBehaviour {
     /// </summary>
     bool isBegin = false;
     float nowTime;
-    int GetItemId;
+    int itemId;
     string TAG = "JALRITIA_Lottery: ";
 	void Start () {
         LotteryBtn.onClick.AddListener(() => {
@@ -93,9 +93,9 @@ public class JALRITIA_Lottery : MonoBehaviour {
         // Cleared before the hint appears, so HintBtn's Close can destroy the panel.
         isBegin = false;
         //随机一个ID，用于提示和发奖
-        GetItemId = Random.Range(0, ItemSprite.Length);
+        itemId = Random.Range(0, ItemSprite.Length);
         HintUI.SetActive(true);
-        HintText.text = HintStr+" " + GetItemId;
+        HintText.text = HintStr+" " + itemId;
     }
     //抽奖按钮点击
     private void BeginLotteryBtnClick()
@@ -106,7 +106,7 @@ public class JALRITIA_Lottery : MonoBehaviour {
     }
     private void GetItem()
     {
-        Debug.Log(TAG + " 获得物品ID：" + GetItemId);
+        Debug.Log(TAG + " 获得物品ID：" + itemId);
         Debug.LogError(TAG + "这里需要给物品");
 
     }

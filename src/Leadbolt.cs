@@ -21,11 +21,11 @@ public class Leadbolt : MonoBehaviour {
 	/// Only ever incremented, never reset, so after 20 interstitial failures cacheInterstitialAd
 	/// skips its body for this instance's lifetime.
 	/// </summary>
-	private int failedInterstitalAttempt = 0;
+	private int failedInterstitialAttempt = 0;
 	public void cacheInterstitialAd()
 	{
 
-		if(failedInterstitalAttempt < 20){
+		if(failedInterstitialAttempt < 20){
 			if(GPA.Instance.isLog)
 				Debug.Log("LeadBolt: cache intersitial ad called...");
 		}
@@ -84,7 +84,7 @@ public class Leadbolt : MonoBehaviour {
 		if (placement == "inapp") {
 			inappCached = false;
 			// Incremented before the retry so the 20-attempt cap sees this failure.
-			failedInterstitalAttempt = failedInterstitalAttempt +1;
+			failedInterstitialAttempt = failedInterstitialAttempt +1;
 			cacheInterstitialAd();
 			if(GPA.Instance.isLog)
 				Debug.Log("LeadBolt: inapp onModuleFailed...:" + placement + ":" + error + ":" + cached);

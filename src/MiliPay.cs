@@ -47,7 +47,7 @@ public class MiliPay : MonoBehaviour {
 
     private static Dictionary<string, int> cu;
 
-    private int[] theTemp = { 4000, 9000, 20000, 30000 }; 
+    private int[] goldAmounts = { 4000, 9000, 20000, 30000 }; 
 
     //播放背景音乐的方法
     public  void setShenYing()
@@ -228,19 +228,19 @@ public class MiliPay : MonoBehaviour {
         switch (str)
         {
             case "0":
-                Coins.earning += theTemp[0];
+                Coins.earning += goldAmounts[0];
                 break;
             case "1":
-                Coins.earning += theTemp[1];
+                Coins.earning += goldAmounts[1];
                 break;
             case "2":
-                Coins.earning += theTemp[2];
+                Coins.earning += goldAmounts[2];
                 break;
             case "3":
-                Coins.earning += theTemp[3];
+                Coins.earning += goldAmounts[3];
                 break;
             default:
-                Coins.earning += theTemp[0];
+                Coins.earning += goldAmounts[0];
                 break;
         }
         PlayerPrefs.SetInt("Earnings", Coins.earning);

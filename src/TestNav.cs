@@ -42,10 +42,10 @@ public class TestNav : MonoBehaviour
     }
 
 
-    public void SetTag(Vector3 tag)
+    public void SetTag(Vector3 destination)
     {
 
-        if (agent.SetDestination(tag))
+        if (agent.SetDestination(destination))
         {
             print("11111111111");
         }

@@ -32,11 +32,11 @@ public class libao : MonoBehaviour {
 
         for (int i = 0; i < allbuuton.Length; i++)
         {
-            int temp = i;
+            int index = i;
             allbuuton[i].nextFunc = delegate
             {
-                Debug.Log("allbuuton-->newButton==" + temp);
-                button_onclicked(temp);
+                Debug.Log("allbuuton-->newButton==" + index);
+                button_onclicked(index);
             };
 
         }
@@ -73,8 +73,8 @@ public class libao : MonoBehaviour {
         if (MiliPay.Instance.isInit && MiliPay.Instance.isShowNotice != "0" && this_is_First)
         {
             this_is_First = false;
-            MiliPay.PaySuccessCallback = new Callback(temp);
-            MiliPay.NoPaySdkCallback = new Callback(temp);
+            MiliPay.PaySuccessCallback = new Callback(EmptyCallback);
+            MiliPay.NoPaySdkCallback = new Callback(EmptyCallback);
 
             MiliPay.Instance.u3dToJava_msg("111");
 
@@ -155,10 +155,10 @@ public class libao : MonoBehaviour {
     {
         miaosu.text = miaosu_string[theIndex];
 
-        bool theisShow = false;
+        bool isGiftPage = false;
         if (theIndex == 3)
         {
-            theisShow = true;
+            isGiftPage = true;
             button.texture = button_pic[1];
 
         }
@@ -169,12 +169,12 @@ public class libao : MonoBehaviour {
 
         for (int i = 0; i < libao_obj.Length;i++ )
         {
-            libao_obj[i].SetActive(theisShow);
+            libao_obj[i].SetActive(isGiftPage);
         }
 
     }
 
-    void temp()
+    void EmptyCallback()
     {
 
     }

@@ -29,11 +29,11 @@ public class milisb_Shop : MonoBehaviour
 
         for (int i = 0; i < button_UI.Length; i++)
         {
-            int temp = i;
+            int index = i;
             button_UI[i].GetComponent<newButton>().nextFunc = delegate
             {
-                Debug.Log("go-->temp==" + temp);
-                button_oncliked(temp);
+                Debug.Log("go-->temp==" + index);
+                button_oncliked(index);
             };
 
         }
