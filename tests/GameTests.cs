@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-/// <summary>The game scene: next scene, joystick, nav test, enemy spawn and gun button (J3, J19-J22).</summary>
+/// <summary>The game scene: next scene, joystick, nav test, enemy spawn and gun button.</summary>
 public class GameTests : SceneTest
 {
     public GameTests() => Scenes.Game();

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu scene's loading screen, visibility, notice, pop, sign-in and lottery (J2, J4, J11-J14).</summary>
+/// <summary>The menu scene's loading screen, visibility, notice, pop, sign-in and lottery.</summary>
 public class MenuTests : SceneTest
 {
     public MenuTests() => Scenes.Menu();

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The demo shop, the ad reward, payment results, coin reissue, exit and music (J5-J10).</summary>
+/// <summary>The demo shop, the ad reward, payment results, coin reissue, exit and music.</summary>
 public class PaymentTests : SceneTest
 {
     public PaymentTests()

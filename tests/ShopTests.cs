@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The gift pack, the shop browser and the Leadbolt ad wrapper in the menu scene (J15-J17).</summary>
+/// <summary>The gift pack, the shop browser and the Leadbolt ad wrapper in the menu scene.</summary>
 public class ShopTests : SceneTest
 {
     public ShopTests() => Scenes.Menu();
